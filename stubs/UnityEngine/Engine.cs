@@ -152,7 +152,6 @@ namespace UnityEngine
 		public static readonly HashSet<string> keysHeld = new HashSet<string>();
 		static Vector3 previousPosition;
 		static bool previousHeld;
-		internal static Vector3 pressPosition;
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseHeld && !previousHeld; }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
@@ -168,7 +167,6 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			if (GetMouseButtonDown(0)) pressPosition = mousePosition;
 			previousPosition = mousePosition;
 			previousHeld = mouseHeld;
 		}
