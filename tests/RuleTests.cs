@@ -14,7 +14,7 @@ public class RuleTests
 	[Fact]
 	public void ReadQuestionsDropsBlankLinesAndStoresTheAnswerZeroBased()
 	{
-		MCQScript mcq = new GameObject().AddComponent<MCQScript>();
+		MCQScript mcq = new GameObject("Quiz").AddComponent<MCQScript>();
 		mcq.ReadQuestions("Which?\r\r A \rB\r 2 \r*\rWhat?\rC\rD\rE\r1");
 		Question[] questions = Private<Question[]>(mcq, "questions");
 		Assert.Equal(new[] { "A", "B" }, questions[0].answers);
@@ -34,7 +34,8 @@ public class RuleTests
 	[Fact]
 	public void ReadTextFileTakesTheTextsBetweenPairsOfAts()
 	{
-		HeartController heart = new GameObject().AddComponent<HeartController>();
+		Player.Start();
+		HeartController heart = App.Script<HeartController>();
 		Assert.Equal(new[] { "one", "two\r\rthree" }, heart.ReadTextFile("A\r@ one @\rB\r@two\r\rthree@\r"));
 		Assert.Equal(20, heart.ReadTextFile(((TextAsset)Resources.Load("Text/ExteriorLabels")).text).Length);
 		Assert.Equal(10, heart.ReadTextFile(((TextAsset)Resources.Load("Text/InteriorLabels")).text).Length);
@@ -145,7 +146,7 @@ public class RuleTests
 	[Fact]
 	public void LoadingTextNamesTheNextScene()
 	{
-		AppController controller = new GameObject().AddComponent<AppController>();
+		AppController controller = new GameObject("AppController").AddComponent<AppController>();
 		controller.StartTransition(Scene.Explore);
 		Assert.Equal("Loading Heart...", controller.loadingText);
 		controller.StartTransition(Scene.HeartFacts);

@@ -101,7 +101,6 @@ namespace UnityEngine
 			Engine.clickTaken = true;
 			return true;
 		}
-
 	}
 
 	public class GUIContent

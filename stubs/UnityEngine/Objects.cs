@@ -29,8 +29,6 @@ namespace UnityEngine
 		internal bool kept;
 		bool isActive = true;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -77,7 +75,6 @@ namespace UnityEngine
 
 		public Component GetComponent(string className) { return components.FirstOrDefault(c => c.GetType().Name == className); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
 		/// <summary>The first active object with the name, or with the "parent/child" path of names.</summary>
 		public static GameObject Find(string path)
