@@ -28,7 +28,8 @@ public class JobTests
 		App.Start();
 		Transform camera = Camera.main.transform;
 		Vector3 before = camera.position;
-		Player.Drag(700, 600, 850, 550, null);
+		Player.Drag(700, 600, 150, 600, null);
+		Assert.False(App.Script<InfoScript>().enabled);
 		Assert.True(Vector3.Distance(before, camera.position) > 3);
 		Assert.Equal(before.magnitude, camera.position.magnitude, 2);
 		Player.Drag(700, 600, 900, 600, "z");

@@ -137,9 +137,18 @@ public class RuleTests
 		Player.Drag(700, 600, 900, 600, "z");
 		Player.Drag(700, 600, 900, 600, "z");
 		Assert.InRange(Camera.main.transform.position.magnitude, 18.6f, 22);
+		// A flick of 30 pixels in one frame at the top of the list, released on the row it pressed.
+		Input.mousePosition = new Vector3(150, Screen.height - 600, 0);
+		Engine.Frame();
+		Input.mouseHeld = true;
+		Engine.Frame();
+		Input.mousePosition = new Vector3(150, Screen.height - 630, 0);
+		Engine.Frame();
+		Input.mouseHeld = false;
+		Engine.Frame();
+		Assert.False(App.Script<InfoScript>().enabled);
 		float rowBefore = App.Drawn("Right Atrium").rect.y;
 		Player.Drag(150, 600, 150, 300, null);
-		Assert.False(App.Script<InfoScript>().enabled);
 		Assert.True(App.Drawn("Right Atrium").rect.y < rowBefore);
 	}
 

@@ -150,6 +150,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static bool mouseHeld;
 		public static readonly HashSet<string> keysHeld = new HashSet<string>();
+		/// <summary>Where the mouse went down last.</summary>
+		internal static Vector3 pressPosition;
 		static Vector3 previousPosition;
 		static bool previousHeld;
 
@@ -167,6 +169,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			if (GetMouseButtonDown(0)) pressPosition = mousePosition;
 			previousPosition = mousePosition;
 			previousHeld = mouseHeld;
 		}

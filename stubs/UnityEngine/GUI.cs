@@ -50,7 +50,7 @@ namespace UnityEngine
 		public static void Label(Rect position, Texture image) { Draw(position, "", image, null, false); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Draw(position, "", image, style, false); }
 
-		/// <summary>True in the frame that the mouse is released inside the button (GUI y counts down from the top).</summary>
+		/// <summary>True in the frame that the mouse is released inside the button after it went down there (GUI y counts down from the top).</summary>
 		public static bool Button(Rect position, string text, GUIStyle style) { return Draw(position, text, null, style, true); }
 
 		public static void BeginGroup(Rect position) { Push(position, Vector2.zero); }
@@ -98,6 +98,7 @@ namespace UnityEngine
 				style = style == null ? null : style.name, button = button, enabled = enabled, alpha = color.a });
 			if (!button || !enabled || Engine.clickTaken || !Input.GetMouseButtonUp(0)) return false;
 			if (!visible.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))) return false;
+			if (!visible.Contains(new Vector2(Input.pressPosition.x, Screen.height - Input.pressPosition.y))) return false;
 			Engine.clickTaken = true;
 			return true;
 		}
