@@ -97,11 +97,13 @@ namespace UnityEngine
 			Engine.drawn.Add(new GUIRecord { rect = screen, text = text ?? "", texture = texture == null ? null : texture.name,
 				style = style == null ? null : style.name, button = button, enabled = enabled, alpha = color.a });
 			if (!button || !enabled || Engine.clickTaken || !Input.GetMouseButtonUp(0)) return false;
-			if (!visible.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))) return false;
-			if (!visible.Contains(new Vector2(Input.pressPosition.x, Screen.height - Input.pressPosition.y))) return false;
+			if (!Under(visible, Input.mousePosition) || !Under(visible, Input.pressPosition)) return false;
 			Engine.clickTaken = true;
 			return true;
 		}
+
+		/// <summary>Whether the mouse point (y up) lies in the GUI rect (y down).</summary>
+		static bool Under(Rect rect, Vector3 mouse) { return rect.Contains(new Vector2(mouse.x, Screen.height - mouse.y)); }
 	}
 
 	public class GUIContent
