@@ -80,7 +80,8 @@ public static class Player
 		for (int i = 0; i < frames; i++) Engine.Frame();
 	}
 
-	static void MoveTo(float x, float y)
+	/// <summary>Moves the mouse to (x, y) and runs a frame.</summary>
+	public static void MoveTo(float x, float y)
 	{
 		Input.mousePosition = new Vector3(x, Screen.height - y, 0);
 		Engine.Frame();

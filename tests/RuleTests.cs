@@ -138,12 +138,10 @@ public class RuleTests
 		Player.Drag(700, 600, 900, 600, "z");
 		Assert.InRange(Camera.main.transform.position.magnitude, 18.6f, 22);
 		// A flick of 30 pixels in one frame at the top of the list, released on the row it pressed.
-		Input.mousePosition = new Vector3(150, Screen.height - 600, 0);
-		Engine.Frame();
+		Player.MoveTo(150, 600);
 		Input.mouseHeld = true;
 		Engine.Frame();
-		Input.mousePosition = new Vector3(150, Screen.height - 630, 0);
-		Engine.Frame();
+		Player.MoveTo(150, 630);
 		Input.mouseHeld = false;
 		Engine.Frame();
 		Assert.False(App.Script<InfoScript>().enabled);
