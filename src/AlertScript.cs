@@ -50,10 +50,9 @@ public class AlertScript : MonoBehaviour {
 		fadeIn = true;
 	}	
 	public static void  ShowDialog ( string text){
-		// The component is added by string name, then fetched back to set the text; calling this
+		// The component is added by string name and the added one gets the text; calling this
 		// twice stacks two dialogs.
-		Camera.main.gameObject.AddComponent("AlertScript");
-		AlertScript alertScript = (AlertScript)Camera.main.GetComponent("AlertScript");
+		AlertScript alertScript = (AlertScript)Camera.main.gameObject.AddComponent("AlertScript");
 		alertScript.text = text;
 	}
 	public void  OnGUI (){

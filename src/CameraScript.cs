@@ -38,11 +38,11 @@ public class CameraScript : MonoBehaviour {
 		if (Input.mousePosition.x > exploreScript.viewPositionX && Input.mousePosition.y > (exploreScript.infoScript.enabled ? 300 : 44) && Input.mousePosition.y < Screen.height - 44){
 			centerPoint.transform.LookAt(-transform.position);
 			
+			if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)){
+				clickPosition = Input.mousePosition;
+			}
 			//interrupt movement when user draggs mouse
 			if (userCanInterruptMovement){
-				if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)){
-					clickPosition = Input.mousePosition;
-				}
 				if (Input.GetMouseButton(0)){
 					// A drag of more than 5 pixels from the press point cancels an interruptible
 					// camera move and hands control back.

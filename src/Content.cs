@@ -67,5 +67,6 @@ public class Content {
 		}else{
 			totalHeight += columnHeight;
 		}
+		leftColumnHeight = 0;
 	}
 }

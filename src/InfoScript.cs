@@ -9,7 +9,7 @@ public class InfoScript : MonoBehaviour
 	public GUIStyle backgroundStyle;
 	public GUIStyle toolbarStyle;
 	public GUIStyle infoTextStyle;
-	public int infoViewWidth = (Screen.width - 320);
+	public int infoViewWidth;
 	int scrollViewHeight = 256;
 	Vector2 scrollViewVector = Vector2.zero; // To save saving and loading the scrollbar position each frame, just create a Vector2 value to store it in for repeated use.
 	bool displayScrollbar = false; // Should the window display a scrollbar or not?
@@ -27,6 +27,7 @@ public class InfoScript : MonoBehaviour
 	void Awake()
 	{
 		content = new Content();
+		infoViewWidth = Screen.width - 320;
 		infoScreenPosition = new Vector3(320, 768, 0);
 	}
 
@@ -45,11 +46,11 @@ public class InfoScript : MonoBehaviour
 					// frame is added to the scroll offset, so dragging up 30 pixels scrolls down
 					// 30.
 					scrollViewVector.y += (Input.mousePosition.y - previousMousePosition.y);
-					if (scrollViewVector.y < 0) scrollViewVector.y = 0;
 					// Clamp to the last full page. With totalHeight 1000 and a 256 high view the
-					// offset stops at 744; if content is shorter than the view this sets a
-					// negative offset.
+					// offset stops at 744; if content is shorter than the view the clamp to 0
+					// after it keeps the offset at 0.
 					if (scrollViewVector.y > content.totalHeight - scrollViewHeight) scrollViewVector.y = content.totalHeight - scrollViewHeight;
+					if (scrollViewVector.y < 0) scrollViewVector.y = 0;
 				}
 		}
 

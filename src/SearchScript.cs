@@ -69,20 +69,20 @@ public class SearchScript : MonoBehaviour {
 			{
 				// Dragging scrolls only below the 44-pixel top strip and inside the 320-pixel-wide
 				// list column.
-				if(Input.mousePosition.y  > 44)
+				if(Input.mousePosition.y  < Screen.height - 44)
 				{
 					if(Input.mousePosition.x < 320)
 					{
 						searchScrollViewVector.y += (Input.mousePosition.y - previousMousePosition.y);
 						
-						if(searchScrollViewVector.y < 0)
-							searchScrollViewVector.y = 0;
-						
 						// Clamp the drag offset to [0, content height - view height]. With 10
 						// labels the content is 470, below the 724 view, so the bound is -254 and
-						// overrides the clamp to 0 above, leaving a negative offset.
+						// the clamp to 0 after it keeps the offset at 0.
 						if(searchScrollViewVector.y > (scrollContentHeight - scrollViewHeight))
 							searchScrollViewVector.y = (scrollContentHeight - scrollViewHeight);
+						
+						if(searchScrollViewVector.y < 0)
+							searchScrollViewVector.y = 0;
 					}
 				}
 				
@@ -92,7 +92,7 @@ public class SearchScript : MonoBehaviour {
 					ignoreButtonPress = true;
 			}
 			
-			if(Input.GetMouseButtonUp(0))
+			if(Input.GetMouseButtonDown(0))
 				ignoreButtonPress = false;
 			
 

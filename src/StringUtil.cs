@@ -87,18 +87,18 @@ public class StringUtil : MonoBehaviour {
 		int newPos = 0;
 		while(true)
 		{
-			// The +1 keeps the delimiter's first character inside each piece, and the search
-			// resumes right after it; for "a,b" with "," the pieces are "a," and "b".
-			newPos = str.IndexOf(delimiter, curPos) + 1;
-			if(newPos > 0)
+			// Each piece ends before the delimiter, and the search resumes right after it; for
+			// "a,b" with "," the pieces are "a" and "b".
+			newPos = str.IndexOf(delimiter, curPos);
+			if(newPos >= 0)
 				pieces.Add(str.Substring(curPos, newPos - curPos).Trim());
 			else
 				pieces.Add(str.Substring(curPos, str.Length - curPos).Trim());
 
-			curPos = newPos;
+			curPos = newPos + delimiter.Length;
 			// The piece after the last delimiter is always added, so a trailing delimiter leaves
 			// one empty piece at the end.
-			if(newPos == 0)
+			if(newPos < 0)
 				break;	
 		}
 		return (string[])pieces.ToArray(typeof(string));

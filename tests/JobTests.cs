@@ -34,7 +34,9 @@ public class JobTests
 		Assert.Equal(before.magnitude, camera.position.magnitude, 2);
 		Player.Drag(700, 600, 900, 600, "z");
 		Assert.InRange(camera.position.magnitude, 20, 28);
-		for (int i = 0; i < 3; i++) Player.Click(1000, 650);
+		Player.Wait(30);
+		for (int i = 0; i < 2; i++) Player.Click(1000, 650);
+		Player.Drag(1000, 650, 1000, 650, null);
 		Player.Wait(200);
 		Assert.True(Vector3.Distance(camera.position, StartPoint) < 0.2f);
 	}
@@ -231,6 +233,7 @@ public class JobTests
 		Assert.Equal("ab \ncd \nef ", StringUtil.Wrap(" ab cd\r ef ", 3));
 		Assert.Equal(3, StringUtil.CountLines("a\nb\n"));
 		Assert.Equal(new[] { "a", "b c", "" }, StringUtil.Split("a\r\rb c\r\r", "\r\r"));
+		Assert.Equal(new[] { "a", "b" }, StringUtil.Split("a,b", ","));
 	}
 
 	[Fact]

@@ -58,6 +58,7 @@ public class RuleTests
 		Assert.Equal(new Vector2(200, 20), items[2].position);
 		Assert.Equal(400, items[2].width);
 		Assert.Equal(new Vector2(250, 70), items[3].position);
+		content.SetColumnType(ColumnType.Full, 600);
 		Assert.Equal(110, content.totalHeight);
 		content.SetColumnType(ColumnType.Left, 300);
 		content.AddContent("short", 10, ContentType.Text);
