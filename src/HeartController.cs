@@ -183,7 +183,7 @@ public class HeartController : MonoBehaviour {
 	
 	public string[] ReadTextFile(string text) {
 		var labels = new ArrayList();
-		var sa = text.Split(new char[] {"@"[0]});
+		var sa = text.Split('@');
 		for (var j = 1; j < sa.Length; j += 2) {
 			sa[j] = sa[j].Trim();
 			labels.Add(sa[j]);

@@ -53,7 +53,7 @@ public class HeartFactsScript : MonoBehaviour {
 		
 		// '*' separates sections. Each section becomes one menu row, and blocks inside it are
 		// separated by a blank line written as "\r\r".
-		var contentText = textFile.text.Split(new char[] {"*"[0]});
+		var contentText = textFile.text.Split('*');
 		var height = 0;
 		content = new Content[contentText.Length];
 		for (var i = 0; i < contentText.Length; i++) {
@@ -93,7 +93,7 @@ public class HeartFactsScript : MonoBehaviour {
 					var temp = sa[j].Substring(7, sa[j].Length-7);
 					// The first line names an image under Resources. An optional second line is
 					// its caption. A missing image gives null and throws at image.height.
-					var ints = temp.Split("\r"[0]);
+					var ints = temp.Split('\r');
 					var path = "Images/Heart Facts/Big Images/" + ints[0];
 					var image = Resources.Load(path) as Texture;
 					content[i].AddContent(image, image.height, ContentType.Image);
@@ -111,7 +111,7 @@ public class HeartFactsScript : MonoBehaviour {
 				else if (sa[j].StartsWith("1.")) {
 					// A block starting with "1." is a numbered list, and each line becomes its own
 					// text item, so each number gets its own measured height.
-					var temp = sa[j].Split("\r"[0]);
+					var temp = sa[j].Split('\r');
 					for (var k = 0; k < temp.Length; k++) {
 						temp[k] = temp[k].Trim();
 						height = (int)contentStyle.CalcHeight(new GUIContent(temp[k]), content[i].columnWidth);

@@ -173,7 +173,7 @@ public class InfoScript : MonoBehaviour
 			{
 				// Numbered lists keep each single-return line as its own item, with no divider
 				// between items.
-				string[] chunks = lines[i].Split("\r"[0]);
+				string[] chunks = lines[i].Split('\r');
 				
 				foreach(string chunk in chunks)
 				{

@@ -323,12 +323,12 @@ public class MCQScript : MonoBehaviour
 	{
 		// Each question block is separated by an asterisk, and each line within it by a carriage
 		// return.
-		string[] newQuestionsList = str.Split("*"[0]);
+		string[] newQuestionsList = str.Split('*');
 		questions = new Question[newQuestionsList.Length];
 
 		for(int i = 0; i < newQuestionsList.Length; i++)
 		{
-			string[] questionItems = newQuestionsList[i].Split("\r"[0]);
+			string[] questionItems = newQuestionsList[i].Split('\r');
 			UnityScript.Lang.Array questionParts = new UnityScript.Lang.Array();
 
 			foreach(string item in questionItems)

@@ -10,7 +10,7 @@ public class StringUtil : MonoBehaviour {
 	public static int CountLines(string str)
 	{
 		// Splits on '\n' alone, so "a\nb\n" counts 3 and an empty string counts 1.
-		string[] lines = str.Split(("\n")[0]);
+		string[] lines = str.Split('\n');
 		return lines.Length;
 	}
 
@@ -25,7 +25,7 @@ public class StringUtil : MonoBehaviour {
 		str = str.Trim();
 		// make sure we respect line breaks
 		//
-		string[] lines = str.Split(("\r"[0]));
+		string[] lines = str.Split('\r');
 		// we'll separate this into lines of length lineLength, but not inserting any
 		// new line characters; eventually each of the original lines may include a number
 		// of lines, so we do those wrapped chunks separately, one piece at a time
@@ -45,7 +45,7 @@ public class StringUtil : MonoBehaviour {
 		string returnStr = "";
 		//separate into words
 		//
-		string[] words_1 = str.Split((" "[0]));
+		string[] words_1 = str.Split(' ');
 
 		int i = 0;
 		while(i < words_1.Length) {
