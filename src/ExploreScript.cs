@@ -560,12 +560,10 @@ public class ExploreScript : MonoBehaviour{
 	/// distance, so the pin's own collider can also count as a blocker if the ray reaches it.
 	/// </summary>
 	public bool CheckPinVisible(Transform pin){
-		Vector3 dist = pin.position - transform.position;
-		dist.Normalize();
-		float dist2 = Vector3.Distance(transform.position, pin.position);
-		bool temp = Physics.Raycast(transform.position, dist, dist2);
-		
-		return (!temp);
+		Vector3 direction = pin.position - transform.position;
+		direction.Normalize();
+		float distance = Vector3.Distance(transform.position, pin.position);
+		return !Physics.Raycast(transform.position, direction, distance);
 	}
 	
 	public void ShowInfoForLabel(HeartLabel label){

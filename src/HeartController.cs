@@ -115,7 +115,7 @@ public class HeartController : MonoBehaviour {
 		heartView = view;
 		// Animation is stopped while heart still points at the old model so its children stop too,
 		// then the saved state is restored on the new model.
-		var _animationEnabled = animationEnabled;
+		var savedAnimationEnabled = animationEnabled;
 		SetAnimationEnabled(false);
 		if (heartView == ViewType.Exterior) {
 			heartView = ViewType.Exterior;
@@ -137,7 +137,7 @@ public class HeartController : MonoBehaviour {
 			labels = interiorLabels;
 			pins = interiorLabelPins;
 		}
-		SetAnimationEnabled(_animationEnabled);
+		SetAnimationEnabled(savedAnimationEnabled);
 	}
 	
 	
@@ -182,12 +182,12 @@ public class HeartController : MonoBehaviour {
 
 	
 	public string[] ReadTextFile(string text) {
-		var labels = new ArrayList();
-		var sa = text.Split('@');
-		for (var j = 1; j < sa.Length; j += 2) {
-			sa[j] = sa[j].Trim();
-			labels.Add(sa[j]);
+		var labelTexts = new ArrayList();
+		var pieces = text.Split('@');
+		for (var j = 1; j < pieces.Length; j += 2) {
+			pieces[j] = pieces[j].Trim();
+			labelTexts.Add(pieces[j]);
 		}
-		return (string[])labels.ToArray(typeof(string));
+		return (string[])labelTexts.ToArray(typeof(string));
 	}
 }

@@ -60,68 +60,67 @@ public class HeartFactsScript : MonoBehaviour {
 			content[i] = new Content();
 			content[i].SetColumnType(ColumnType.Full, contentWidth);
 			content[i].AddDivider(10);
-			var sa = StringUtil.Split(contentText[i].Trim(), "\r\r");
-			for (var j = 0; j < sa.Length; j++) {
-				if (sa[j].StartsWith("<left>")) {
+			var blocks = StringUtil.Split(contentText[i].Trim(), "\r\r");
+			for (var j = 0; j < blocks.Length; j++) {
+				if (blocks[j].StartsWith("<left>")) {
 					// 6 is the length of "<left>". The rest of the block must be a bare integer
 					// column width, or int.Parse throws.
-					var width = sa[j].Substring(6, sa[j].Length-6);
-					var integer = int.Parse(width);
-					content[i].SetColumnType(ColumnType.Left, integer);
+					var width = blocks[j].Substring(6, blocks[j].Length-6);
+					content[i].SetColumnType(ColumnType.Left, int.Parse(width));
 				}
-				else if (sa[j].StartsWith("<right>")) {
+				else if (blocks[j].StartsWith("<right>")) {
 					// The right column takes what the left one left over. With contentWidth 684
 					// and "<left>300", it is 384 wide.
 					content[i].SetColumnType(ColumnType.Right, contentWidth - content[i].columnWidth);
 				}
-				else if (sa[j].StartsWith("<full>")) {
+				else if (blocks[j].StartsWith("<full>")) {
 					content[i].SetColumnType(ColumnType.Full, contentWidth);
 				}
-				else if (sa[j].StartsWith("<title1>")) {
+				else if (blocks[j].StartsWith("<title1>")) {
 					// A title1 block only names the section for the menu and heading. It adds no
 					// item and no height.
-					var title = sa[j].Substring(8, sa[j].Length-8);
+					var title = blocks[j].Substring(8, blocks[j].Length-8);
 					content[i].name = title;
 				}
-				else if (sa[j].StartsWith("<title2>")) {
-					var temp = sa[j].Substring(8, sa[j].Length-8);
-					height = (int)contentTitle2Style.CalcHeight(new GUIContent(temp), content[i].columnWidth);
-					content[i].AddContent(temp, height, ContentType.Title2);
+				else if (blocks[j].StartsWith("<title2>")) {
+					var subtitle = blocks[j].Substring(8, blocks[j].Length-8);
+					height = (int)contentTitle2Style.CalcHeight(new GUIContent(subtitle), content[i].columnWidth);
+					content[i].AddContent(subtitle, height, ContentType.Title2);
 					content[i].AddDivider(5);
 				}
-				else if (sa[j].StartsWith("<image>")) {
-					var temp = sa[j].Substring(7, sa[j].Length-7);
+				else if (blocks[j].StartsWith("<image>")) {
+					var imageText = blocks[j].Substring(7, blocks[j].Length-7);
 					// The first line names an image under Resources. An optional second line is
 					// its caption. A missing image gives null and throws at image.height.
-					var ints = temp.Split('\r');
-					var path = "Images/Heart Facts/Big Images/" + ints[0];
+					var lines = imageText.Split('\r');
+					var path = "Images/Heart Facts/Big Images/" + lines[0];
 					var image = Resources.Load(path) as Texture;
 					content[i].AddContent(image, image.height, ContentType.Image);
 					
-					if (ints.Length == 1)
+					if (lines.Length == 1)
 						content[i].AddDivider(20);
 					else {
 						content[i].AddDivider(5);
-						var caption = ints[1];
+						var caption = lines[1];
 						height = (int)contentFigureStyle.CalcHeight(new GUIContent(caption), content[i].columnWidth);
 						content[i].AddContent(caption, height, ContentType.Figure);
 						content[i].AddDivider(20);
 					}
 				}
-				else if (sa[j].StartsWith("1.")) {
+				else if (blocks[j].StartsWith("1.")) {
 					// A block starting with "1." is a numbered list, and each line becomes its own
 					// text item, so each number gets its own measured height.
-					var temp = sa[j].Split('\r');
-					for (var k = 0; k < temp.Length; k++) {
-						temp[k] = temp[k].Trim();
-						height = (int)contentStyle.CalcHeight(new GUIContent(temp[k]), content[i].columnWidth);
-						content[i].AddContent(temp[k], height, ContentType.Text);
+					var lines = blocks[j].Split('\r');
+					for (var k = 0; k < lines.Length; k++) {
+						lines[k] = lines[k].Trim();
+						height = (int)contentStyle.CalcHeight(new GUIContent(lines[k]), content[i].columnWidth);
+						content[i].AddContent(lines[k], height, ContentType.Text);
 					}
 					content[i].AddDivider(20);
 				}
 				else {
-					height = (int)contentStyle.CalcHeight(new GUIContent(sa[j]), content[i].columnWidth);
-					content[i].AddContent(sa[j], height, ContentType.Text);
+					height = (int)contentStyle.CalcHeight(new GUIContent(blocks[j]), content[i].columnWidth);
+					content[i].AddContent(blocks[j], height, ContentType.Text);
 					content[i].AddDivider(20);
 				}
 			}

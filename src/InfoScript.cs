@@ -163,10 +163,10 @@ public class InfoScript : MonoBehaviour
 				string newString = lines[i].Substring(8, lines[i].Length-8);
 				
 				// Subheaders
-				float calcHeight2 = contentTitle2Style.CalcHeight(new GUIContent(newString), width);
+				float calcHeight = contentTitle2Style.CalcHeight(new GUIContent(newString), width);
 				
 				content.name = newString;
-				content.AddContent(newString, (int)calcHeight2, ContentType.Title2);
+				content.AddContent(newString, (int)calcHeight, ContentType.Title2);
 				content.AddDivider(5);
 			}
 			else if(lines[i].StartsWith("1."))

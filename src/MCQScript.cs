@@ -309,10 +309,10 @@ public class MCQScript : MonoBehaviour
 	{
 		// Int Range excludes the upper bound, so it always picks a valid index. It needs at least
 		// one question left.
-		int questionNum = UnityEngine.Random.Range(0, availableQuestionNumbers.length);
-		int qNum = (int)availableQuestionNumbers[questionNum];
-		currentQuestion = questions[qNum];
-		availableQuestionNumbers.RemoveAt(questionNum);
+		int randomIndex = UnityEngine.Random.Range(0, availableQuestionNumbers.length);
+		int questionIndex = (int)availableQuestionNumbers[randomIndex];
+		currentQuestion = questions[questionIndex];
+		availableQuestionNumbers.RemoveAt(randomIndex);
 
 		questionHeight = questionStyle.CalcHeight(new GUIContent(currentQuestion.question), 440);
 		// The answer group starts below the question box. For a 40 pixel question it sits at 190.
@@ -360,8 +360,8 @@ public class MCQScript : MonoBehaviour
 		if (questionCount == 0)
 		{
 			enabled = false;
-			ExploreScript quizScript = (ExploreScript)GetComponent("ExploreScript");
-			quizScript.AlertClosed();
+			ExploreScript exploreScript = (ExploreScript)GetComponent("ExploreScript");
+			exploreScript.AlertClosed();
 		}
 		else
 		{

@@ -45,13 +45,13 @@ public class StringUtil : MonoBehaviour {
 		string returnStr = "";
 		//separate into words
 		//
-		string[] words_1 = str.Split(' ');
+		string[] words = str.Split(' ');
 
 		int i = 0;
-		while(i < words_1.Length) {
+		while(i < words.Length) {
 			string line = "";
-			while(i < words_1.Length) {
-				string word = words_1[i];
+			while(i < words.Length) {
+				string word = words[i];
 				// An empty line always takes the next word, so a word longer than lineLength sits
 				// alone on its own overlong line and is never cut.
 				if(line.Length + word.Length + 1 <= lineLength || line.Length == 0) {
@@ -68,7 +68,7 @@ public class StringUtil : MonoBehaviour {
 			// we add a newline (with no whitespace to the right of it) after every line
 			// except the last line, which we delimit with a space (" ")
 			//
-			if(i < words_1.Length) {
+			if(i < words.Length) {
 				returnStr += "\n";
 			}
 			
