@@ -98,7 +98,7 @@ public class CameraScript : MonoBehaviour {
 			//cancel when very close to target
 			distanceToPoint = Vector3.Distance(transform.position, endPosition);
 			angleToPoint = Quaternion.Angle(transform.rotation, endRotation);
-			if (distanceToPoint >= 0.1f *- 1 && distanceToPoint <= 0.1f && angleToPoint >= 0.1f *- 1 && angleToPoint <= 0.1f){
+			if (distanceToPoint >= -0.1f && distanceToPoint <= 0.1f && angleToPoint >= -0.1f && angleToPoint <= 0.1f){
 				movingToPoint = false;
 			}
 		}
