@@ -22,13 +22,18 @@ static class App
 
 	public static GUIRecord Drawn(string styleOrText)
 	{
-		return Engine.drawn.FirstOrDefault(d => d.style == styleOrText || d.text == styleOrText || d.texture == styleOrText);
+		return Engine.drawn.FirstOrDefault(d => Shows(d, styleOrText));
+	}
+
+	static bool Shows(GUIRecord drawn, string styleOrText)
+	{
+		return drawn.style == styleOrText || drawn.text == styleOrText || drawn.texture == styleOrText;
 	}
 
 	/// <summary>Clicks the middle of the button drawn with this style, text or texture.</summary>
 	public static void Press(string styleOrText)
 	{
-		GUIRecord button = Engine.drawn.First(d => d.button && (d.style == styleOrText || d.text == styleOrText || d.texture == styleOrText));
+		GUIRecord button = Engine.drawn.First(d => d.button && Shows(d, styleOrText));
 		Player.Click(button.rect.x + button.rect.width / 2, button.rect.y + button.rect.height / 2);
 		Player.Wait(1);
 	}
